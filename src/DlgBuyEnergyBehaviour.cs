@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UILib.Export;
+using Client.UI.ModuleSystem.UI;
+using Client.UI.UICommon;
+using Client.UI.Sound;
+using Client.UI.Effect;
+using Client.UI.AN;
+
+/// <summary>
+/// Behaviour of the buy-energy pop-up; it has no fields, since the dialog looks up its close
+/// button by path.
+/// </summary>
+public class DlgBuyEnergyBehaviour : DlgBehaviourBase
+{
+	public override void Init()
+	{
+		base.Init();
+	}
+}
