@@ -38,7 +38,7 @@ namespace Game.Tests
         /// A fresh run deletes the saved progress first; otherwise the game starts on what the
         /// last run left.
         /// </summary>
-        public GameRun(bool fresh = true)
+        public GameRun(bool fresh = true, params string[] prefs)
         {
             Assembly host = null;
             foreach (string name in s_ownAssemblies)
@@ -48,6 +48,12 @@ namespace Game.Tests
             if (fresh)
             {
                 Call("UnityEngine.PlayerPrefs", "DeleteAll");
+                foreach (string pref in prefs)
+                {
+                    string[] kv = pref.Split('=');
+                    int n;
+                    Call("UnityEngine.PlayerPrefs", int.TryParse(kv[1], out n) ? "SetInt" : "SetString", kv[0], int.TryParse(kv[1], out n) ? (object)n : kv[1]);
+                }
             }
             EventInfo logEvent = Type("UnityEngine.Application").GetEvent("logMessageReceived");
             ParameterInfo[] ps = logEvent.EventHandlerType.GetMethod("Invoke").GetParameters();
@@ -105,6 +111,80 @@ namespace Game.Tests
         public object Call(string typeName, string method, params object[] args)
         {
             return Type(typeName).GetMethod(method, Any, null, Array.ConvertAll(args, a => a.GetType()), null).Invoke(null, args);
+        }
+
+        public object Singleton(string typeName)
+        {
+            return Static(typeName, "singleton");
+        }
+
+        public static object Invoke(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, Any).Invoke(target, args);
+        }
+
+        public object Cell(int x, int u)
+        {
+            return Activator.CreateInstance(Type("Common.CVector3"), x, -x - u);
+        }
+
+        /// <summary>
+        /// The screen point of a world point: "X Y" as the host's commands take it.
+        /// </summary>
+        public string ScreenPoint(object world, float dy = 0f)
+        {
+            object screen = Invoke(Static("UnityEngine.Camera", "main"), "WorldToScreenPoint", world);
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1}", (float)Get(screen, "x"), (float)Get(screen, "y") + dy);
+        }
+
+        public object CellWorld(int x, int u)
+        {
+            return Call("Common.Hexagon", "GetHex3DPos", Cell(x, u), Enum.Parse(Type("UnityEngine.Space"), "World"));
+        }
+
+        /// <summary>
+        /// The board: level by cell (x, u).
+        /// </summary>
+        public Dictionary<(int, int), int> Board()
+        {
+            Dictionary<(int, int), int> board = new Dictionary<(int, int), int>();
+            foreach (object node in (System.Collections.IEnumerable)Invoke(Singleton("Client.Scene.SceneManager"), "GetAllHexagonNodes"))
+            {
+                object pos = Get(node, "Pos");
+                board[((int)Get(pos, "m_nX"), (int)Get(pos, "m_nU"))] = (int)Get(node, "Level");
+            }
+            return board;
+        }
+
+        public System.Collections.IList Group { get { return (System.Collections.IList)Get(Singleton("Client.Logic.HexagonSet"), "ListHexagon"); } }
+
+        /// <summary>
+        /// Arranges the waiting group: a new one is drawn until it has as many tiles as levels
+        /// given, then its tiles take those levels.
+        /// </summary>
+        public void SetGroup(params int[] levels)
+        {
+            while (Group.Count != levels.Length)
+            {
+                Invoke(Singleton("Client.Logic.HexagonSet"), "Spawn", false);
+            }
+            for (int i = 0; i < levels.Length; i++)
+            {
+                Invoke(Group[i], "SetLevel", levels[i]);
+            }
+        }
+
+        /// <summary>
+        /// Drags the waiting group so that its first tile lands on the cell (or would, were it
+        /// free); the group rides a tenth of the screen height above the touch.
+        /// </summary>
+        public string Drop(int x, int u)
+        {
+            object cell = CellWorld(x, u);
+            object offset = Get(Get(Group[0], "TransformCached"), "localPosition");
+            float sign = (bool)Get(Singleton("Client.Logic.HexagonSet"), "IsDirectReverse") ? -1f : 1f;
+            object target = Activator.CreateInstance(cell.GetType(), (float)Get(cell, "x") - sign * (float)Get(offset, "x"), (float)Get(cell, "y") - sign * (float)Get(offset, "y"), 0f);
+            return Run("drag DlgController/Anchor_Bottom/Group_Mask " + ScreenPoint(target, -128f));
         }
 
         public static object Get(object target, string member, Type type = null)

@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using Client.Common;
+using Client.Logic.GameMode;
+using Client.Scene;
+using Common;
+using UnityEngine;
+
+namespace Client.Logic
+{
+    /// <summary>
+    /// Owns the mode being played: starts it, hands it each placement and ends the round when the
+    /// next group fits nowhere.
+    /// </summary>
+    public class GameLogicManager : Singleton<GameLogicManager>
+    {
+        private GameModeBase m_mode = null;
+        private float m_fStartTime = 0f;
+
+        public EnumGameModeType GameMode { get; private set; }
+
+        public void StartMode(EnumGameModeType mode)
+        {
+            GameMode = mode;
+            switch (mode)
+            {
+                case EnumGameModeType.Classic:
+                    m_mode = GameModeClassic.Singleton;
+                    break;
+                case EnumGameModeType.Tutorial:
+                    m_mode = GameModeTutorial.Singleton;
+                    break;
+                case EnumGameModeType.StepLimited:
+                    m_mode = GameModeStepLimit.Singleton;
+                    break;
+                case EnumGameModeType.Battle:
+                    m_mode = GameModeBattle.Singleton;
+                    break;
+            }
+            m_fStartTime = Time.time;
+            m_mode.Init();
+            ClientMain.singleton.ChangeGameState(mode == EnumGameModeType.Tutorial ? EnumGameState.GameTutorial : EnumGameState.Game);
+        }
+
+        public void ReStart()
+        {
+            m_mode.ReStart();
+        }
+
+        public void Finish()
+        {
+            m_mode.Finish();
+        }
+
+        public void Update()
+        {
+            if (m_mode != null)
+            {
+                m_mode.Update();
+            }
+        }
+
+        /// <summary>
+        /// The level mode decides its own end; the others end when the new group fits nowhere.
+        /// </summary>
+        public void OnEachStepFinish()
+        {
+            m_mode.OnEachStepFinish();
+            List<EnumHexagonDirection> result;
+            if (GameMode != EnumGameModeType.StepLimited && !SceneManager.singleton.CheckEmptySpace(out result))
+            {
+                Finish();
+                ClientMain.singleton.ChangeGameState(EnumGameState.GameOver);
+            }
+        }
+
+        /// <summary>
+        /// Seconds since the mode started.
+        /// </summary>
+        public int GetDurationTime()
+        {
+            return (int)(Time.time - m_fStartTime);
+        }
+    }
+}
