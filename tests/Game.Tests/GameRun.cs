@@ -113,6 +113,15 @@ namespace Game.Tests
             return Type(typeName).GetMethod(method, Any, null, Array.ConvertAll(args, a => a.GetType()), null).Invoke(null, args);
         }
 
+        /// <summary>
+        /// The component of the type on the shown object at the path.
+        /// </summary>
+        public object Component(string path, string typeName)
+        {
+            object go = Call("UnityEngine.GameObject", "Find", path);
+            return go.GetType().GetMethod("GetComponent", System.Type.EmptyTypes).MakeGenericMethod(Type(typeName)).Invoke(go, null);
+        }
+
         public object Singleton(string typeName)
         {
             return Static(typeName, "singleton");

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Client.Common;
+using Client.GameMain;
 using Client.Logic.GameMode;
 using Client.Scene;
 using Common;
@@ -38,7 +39,14 @@ namespace Client.Logic
             }
             m_fStartTime = Time.time;
             m_mode.Init();
-            ClientMain.singleton.ChangeGameState(mode == EnumGameModeType.Tutorial ? EnumGameState.GameTutorial : EnumGameState.Game);
+            EnumGameState state = mode == EnumGameModeType.Tutorial ? EnumGameState.GameTutorial : EnumGameState.Game;
+            // A round started again from within the round leaves it first, through the menu, so
+            // that it is entered anew.
+            if (GameStateManager.singleton.EGameState == state)
+            {
+                ClientMain.singleton.ChangeGameState(EnumGameState.MainMenu);
+            }
+            ClientMain.singleton.ChangeGameState(state);
         }
 
         public void ReStart()

@@ -18,6 +18,15 @@ namespace Client.UI
             get { return m_bCanPause; }
         }
 
+        /// <summary>
+        /// Each round's bar starts able to pause; the end of a classic round turns that off.
+        /// </summary>
+        protected override void OnShow()
+        {
+            base.OnShow();
+            m_bCanPause = true;
+        }
+
         public override void RegisterEvent()
         {
             uiBehaviour.m_Button_Pause.RegisterClickEventHandler(OnButtonPauseClick);
