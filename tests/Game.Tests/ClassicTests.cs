@@ -82,6 +82,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GroupDroppedWithItsCentreBetweenCellsTakesOneCellATile()
+        {
+            for (int i = 0; i < 6; i++)
+            {
+                GameRun game = StartClassic();
+                game.SetGroup(2, 5);
+                game.Run("drag DlgController/Anchor_Bottom/Group_Mask 360 512");
+                Assert.Equal(2, game.Board().Count);
+            }
+        }
+
+        [Fact]
         public void DropOffTheBoardOrOnTakenCellsPutsTheGroupBack()
         {
             GameRun game = StartClassic(Board(false, 0, 0, 7));

@@ -16,25 +16,31 @@ namespace Client.Logic
         public List<CVector3> ListHexagonPos { get { return m_listHexagonPos; } }
 
         /// <summary>
-        /// worldPos is where the group's base is; a flipped group has its tiles on the other
-        /// side of it.
+        /// worldPos is where the group's base is. The first tile's cell is the one under it; the
+        /// others follow in the group's row, on the other side when the group has been flipped.
         /// </summary>
         public void OnDrag(Vector3 worldPos)
         {
             m_listHexagonPos.Clear();
-            float sign = HexagonSet.singleton.IsDirectReverse ? -1f : 1f;
-            List<CVector3> cells = new List<CVector3>();
-            foreach (HexagonItem item in HexagonSet.singleton.ListHexagon)
+            HexagonHoverManager.singleton.Clear();
+            List<HexagonItem> items = HexagonSet.singleton.ListHexagon;
+            if (items.Count == 0)
             {
-                Vector3 offset = item.TransformCached.localPosition;
-                int x, y;
-                if (!Hexagon.GetHexIndexByPos(new Vector2(worldPos.x + sign * offset.x, worldPos.y + sign * offset.y), out x, out y)
-                    || SceneManager.singleton.GetNode(new CVector3(x, y)) != null)
+                return;
+            }
+            int sign = HexagonSet.singleton.IsDirectReverse ? -1 : 1;
+            Vector3 offset = items[0].TransformCached.localPosition;
+            int x, y;
+            Hexagon.GetHexIndexByPos(new Vector2(worldPos.x + sign * offset.x, worldPos.y + sign * offset.y), out x, out y);
+            List<CVector3> cells = new List<CVector3>();
+            foreach (CVector3 step in HexagonSet.singleton.CellOffsets)
+            {
+                CVector3 cell = new CVector3(x + sign * step.m_nX, y + sign * step.m_nY);
+                if (!Hexagon.IsOnBoard(cell) || SceneManager.singleton.GetNode(cell) != null)
                 {
-                    HexagonHoverManager.singleton.Clear();
                     return;
                 }
-                cells.Add(new CVector3(x, y));
+                cells.Add(cell);
             }
             m_listHexagonPos.AddRange(cells);
             HexagonHoverManager.singleton.ShowHover(cells);
