@@ -1,6 +1,7 @@
 using Client.Data;
 using Client.UI;
 using Common;
+using System.Collections;
 using UnityEngine;
 
 namespace Client.Logic
@@ -26,12 +27,80 @@ namespace Client.Logic
         public bool delayForSafety { get { return m_bDelayForSafety; } }
         public int TipSequence { get { return m_nTipSequence; } }
 
-        public void OnEachStepFinish() { throw new System.NotImplementedException(); }
-        public void StepOneToTwo() { throw new System.NotImplementedException(); }
-        public void OnFinishChangedDirection() { throw new System.NotImplementedException(); }
-        public void StepFourToFive() { throw new System.NotImplementedException(); }
-        public void StepFiveNextNextGood() { throw new System.NotImplementedException(); }
-        public void StepFiveNextNextBad() { throw new System.NotImplementedException(); }
+        /// <summary>
+        /// Starts the classic tutorial at step 1 and shows its hint.
+        /// </summary>
+        public void StartTutorial()
+        {
+            m_bHaveChangedDirection = false;
+            m_bDelayForSafety = false;
+            m_nTipSequence = 0;
+            SetTutorialStep(1);
+        }
+
+        /// <summary>
+        /// Leaving the tutorial round, or finishing it, lets every touch through again.
+        /// </summary>
+        public void StopTutorial()
+        {
+            m_nTutorialStep = STEP_DONE;
+            DlgTutorial.singleton.SetVisible(false);
+        }
+
+        /// <summary>
+        /// Counts the placements of step 5.
+        /// </summary>
+        public void OnEachStepFinish()
+        {
+            if (m_nTutorialStep == 5)
+            {
+                m_nTipSequence++;
+            }
+        }
+
+        public void StepOneToTwo() { SetTutorialStep(2); }
+        public void StepFourToFive() { SetTutorialStep(5); }
+        public void StepFiveNextNextGood() { FinishTutorial(); }
+        public void StepFiveNextNextBad() { FinishTutorial(); }
+
+        /// <summary>
+        /// The flip of step 4: the next drag is taken only a moment later, so the tap is not
+        /// taken for one.
+        /// </summary>
+        public void OnFinishChangedDirection()
+        {
+            m_bHaveChangedDirection = true;
+            UnityGameEntry.Instance.StartCoroutine(DelayForSafety());
+        }
+
+        /// <summary>
+        /// A tap on the hint ends steps 2 and 3, which no move ends.
+        /// </summary>
+        public void OnTipTapped()
+        {
+            if (m_nTutorialStep == 2 || m_nTutorialStep == 3)
+            {
+                SetTutorialStep(m_nTutorialStep + 1);
+            }
+        }
+
+        private IEnumerator DelayForSafety()
+        {
+            yield return new WaitForSeconds(0.5f);
+            m_bDelayForSafety = true;
+        }
+
+        private void FinishTutorial()
+        {
+            PlayerPrefs.SetInt("IsTutorialFinished", 1);
+            StopTutorial();
+        }
+
+        private void SetTutorialStep(int nStep)
+        {
+            m_nTutorialStep = nStep;
+            DlgTutorial.singleton.ShowTip(MultiLanguageMgr.GetText("TutorialStep" + nStep));
+        }
 
         public void SetStepLimitTutorialStepOne() { SetStepLimitTutorialStep(1); }
         public void SetStepLimitTutorialStepTwo() { SetStepLimitTutorialStep(2); }

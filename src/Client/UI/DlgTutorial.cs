@@ -3,7 +3,7 @@ using Client.UI.UICommon;
 namespace Client.UI
 {
     /// <summary>
-    /// Shows one tutorial hint over the screen; a tap on it hides it.
+    /// Shows one tutorial hint over the screen; a tap on it hides it and tells the tutorial.
     /// </summary>
     public class DlgTutorial : DlgBase<DlgTutorial, DlgTutorialBehaviour>
     {
@@ -24,6 +24,7 @@ namespace Client.UI
         private bool OnButtonTipClick(IXUIButton uiButton)
         {
             SetVisible(false);
+            Logic.TutorialManager.singleton.OnTipTapped();
             return true;
         }
     }
