@@ -70,9 +70,11 @@ namespace Game.Tests
             game.Run(Tip);
             Assert.Equal(3, Step(game));
             Assert.Contains(Hint + "Merged tiles grow", game.Screen);
+            game.SetGroup(1);
             game.Run(Tip);
             Assert.Equal(4, Step(game));
             Assert.Contains(Hint + "Tap the group to flip it", game.Screen);
+            Assert.True(game.Group.Count >= 2);
             game.SetGroup(2, 3);
             game.Run(Flip);
             Assert.True(Reversed(game));

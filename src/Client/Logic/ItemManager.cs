@@ -31,12 +31,25 @@ namespace Client.Logic
                 return false;
             }
             PlayerPrefs.SetInt(KeyPrefix + id, number - count);
+            RefreshPanel();
             return true;
         }
 
         public void AddItemNumber(int id, int count)
         {
             PlayerPrefs.SetInt(KeyPrefix + id, GetNumber(id) + count);
+            RefreshPanel();
+        }
+
+        /// <summary>
+        /// The item panel shows the new counts.
+        /// </summary>
+        private static void RefreshPanel()
+        {
+            if (Client.UI.DlgController.singleton.Prepared)
+            {
+                Client.UI.DlgController.singleton.RefreshItemsNumber();
+            }
         }
 
         private int GetNumber(int id)

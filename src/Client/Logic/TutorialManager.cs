@@ -82,6 +82,11 @@ namespace Client.Logic
             {
                 SetTutorialStep(m_nTutorialStep + 1);
             }
+            // Step 4 teaches the flip, which a group of one tile cannot show.
+            while (m_nTutorialStep == 4 && HexagonSet.singleton.ListHexagon.Count < 2)
+            {
+                HexagonSet.singleton.Spawn(false);
+            }
         }
 
         private IEnumerator DelayForSafety()
