@@ -45,6 +45,7 @@ namespace Client.GameMain
             if (GameLogicManager.singleton.GameMode == EnumGameModeType.StepLimited)
             {
                 SceneManager.singleton.SetData(EnumGameModeType.StepLimited);
+                DlgBase<DlgStepLimitGame, DlgStepLimitGameBehaviour>.singleton.SetVisible(true);
                 HexagonSet.singleton.Spawn(false);
                 DlgBase<DlgStepLimitGame, DlgStepLimitGameBehaviour>.singleton.PlayStartLevelAnimation();
                 DlgBase<DlgStepLimitGame, DlgStepLimitGameBehaviour>.singleton.uiBehaviour.m_Button_Pause.SetVisible(true);
@@ -67,6 +68,7 @@ namespace Client.GameMain
             HexagonItemPool.ForceSetAllItemInactive();
             DlgBase<DlgTop, DlgTopBehaviour>.singleton.SetVisible(false);
             DlgBase<DlgPause, DlgPauseBehaviour>.singleton.SetVisible(false);
+            DlgBase<DlgStepLimitGame, DlgStepLimitGameBehaviour>.singleton.SetVisible(false);
             // Scene, hover and set are cleared after saving, because the save needs the board
             // contents.
             SceneManager.singleton.Clear();

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Client.Common;
 using Client.Logic.GameMode;
 using Client.Scene;
+using Client.UI;
 using Common;
 using UnityEngine;
 
@@ -65,6 +66,10 @@ namespace Client.Logic
         public void OnEachStepFinish()
         {
             m_mode.OnEachStepFinish();
+            if (DlgStepLimitGame.singleton.IsVisible())
+            {
+                DlgStepLimitGame.singleton.RefreshStep();
+            }
             List<EnumHexagonDirection> result;
             if (GameMode != EnumGameModeType.StepLimited && !SceneManager.singleton.CheckEmptySpace(out result))
             {

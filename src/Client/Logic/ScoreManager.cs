@@ -28,6 +28,10 @@ namespace Client.Logic
             m_listScore.Add(score);
             PlayerRole.singleton.Score += score;
             DlgController.singleton.ShowAddScore(score, worldPos);
+            if (DlgStepLimitGame.singleton.IsVisible())
+            {
+                DlgStepLimitGame.singleton.RefreshScore();
+            }
             if (PlayerRole.singleton.Score > PlayerPrefs.GetInt("BestScore", 0))
             {
                 PlayerPrefs.SetInt("BestScore", (int)PlayerRole.singleton.Score);

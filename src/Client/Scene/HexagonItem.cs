@@ -4,13 +4,14 @@ using UnityEngine;
 namespace Client.Scene
 {
     /// <summary>
-    /// A tile's object: a blank node whose label shows its level, with a selection highlight
-    /// child that the tools switch on.
+    /// A tile's object: a blank node whose label shows its level, a label that shows its bomblet
+    /// ("B1" to "B3", empty without one), and a selection highlight child that the tools switch on.
     /// </summary>
     public class HexagonItem : MonoBehaviour
     {
         private int m_nLevel = 0;
         private XUILabel m_label = null;
+        private XUILabel m_labelBomblet = null;
         private GameObject m_goSelected = null;
 
         public GameObject GameObjectCached { get { return gameObject; } }
@@ -28,6 +29,9 @@ namespace Client.Scene
             GameObject label = new GameObject("Label_Level");
             label.transform.SetParent(go.transform);
             item.m_label = label.AddComponent<XUILabel>();
+            GameObject bomblet = new GameObject("Bomblet");
+            bomblet.transform.SetParent(go.transform);
+            item.m_labelBomblet = bomblet.AddComponent<XUILabel>();
             return item;
         }
 
@@ -35,6 +39,14 @@ namespace Client.Scene
         {
             m_nLevel = nLevel;
             m_label.SetText(nLevel.ToString());
+        }
+
+        /// <summary>
+        /// Shows the bomblet the tile carries, or none.
+        /// </summary>
+        public void SetBomblet(EnumBombletType type)
+        {
+            m_labelBomblet.SetText(type == EnumBombletType.eBombletType_Undefined ? "" : "B" + (int)type);
         }
 
         /// <summary>

@@ -21,6 +21,7 @@ namespace Client.Scene
                 s_listAll.Add(item);
             }
             item.SetLevel(level);
+            item.SetBomblet(EnumBombletType.eBombletType_Undefined);
             item.TransformCached.localScale = Vector3.one;
             item.TransformCached.localEulerAngles = Vector3.zero;
             item.GameObjectSelected.SetActive(false);

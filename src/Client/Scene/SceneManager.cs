@@ -67,11 +67,13 @@ namespace Client.Scene
             tf.localScale = Vector3.one;
             tf.localEulerAngles = Vector3.zero;
             tf.name = "Hexagon_" + node.Pos.m_nX + "_" + node.Pos.m_nU;
+            node.hexagonItem.SetBomblet(node.BombletType);
         }
 
         /// <summary>
         /// Three or more connected tiles of the node's level become one tile of the next level on
-        /// the node's cell; the new tile merges again while it forms such a group.
+        /// the node's cell; the new tile merges again while it forms such a group. Then bomblets on
+        /// the merged tiles go off, which may clear the new tile as well.
         /// </summary>
         private void Merge(HexagonNode node)
         {
@@ -91,7 +93,43 @@ namespace Client.Scene
                 node.Level++;
                 node.hexagonItem.SetLevel(node.Level);
                 MergeShowController.singleton.StartShow();
+                foreach (HexagonNode bomb in group.FindAll(n => n.BombletType != EnumBombletType.eBombletType_Undefined))
+                {
+                    Explode(bomb);
+                }
+                if (GetNode(node.Pos) != node)
+                {
+                    break;
+                }
                 group = Connected(node);
+            }
+        }
+
+        /// <summary>
+        /// Clears, and scores, every tile on the bomblet's lines through its cell: Angle0 is the
+        /// row (same u), Angle60 the diagonal of same y (rising to the right), Angle120 that of
+        /// same x (rising to the left). A small bomblet takes its direction's line, a middle one
+        /// the other two, a big one all three, as DlgStart's preview marks them.
+        /// </summary>
+        private void Explode(HexagonNode bomb)
+        {
+            int[] bombLines = { bomb.Pos.m_nU, bomb.Pos.m_nY, bomb.Pos.m_nX };
+            int dir = (int)bomb.BombletDir - (int)EnumBombletDir.eBombletDir_Angle0;
+            foreach (HexagonNode other in GetAllHexagonNodes())
+            {
+                int[] lines = { other.Pos.m_nU, other.Pos.m_nY, other.Pos.m_nX };
+                bool bHit = false;
+                for (int i = 0; i < lines.Length; i++)
+                {
+                    bool bMarked = bomb.BombletType == EnumBombletType.eBombletTyp_Big || (bomb.BombletType == EnumBombletType.eBombletType_Small) == (i == dir);
+                    bHit |= bMarked && lines[i] == bombLines[i];
+                }
+                if (bHit)
+                {
+                    m_dicNode.Remove(Key(other.Pos));
+                    HexagonItemPool.DeleteHexagonItem(other.hexagonItem);
+                    ScoreManager.singleton.AddScore(other.Level, 1, Hexagon.GetHex3DPos(other.Pos, Space.World));
+                }
             }
         }
 

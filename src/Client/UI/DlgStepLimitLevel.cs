@@ -39,6 +39,7 @@ namespace Client.UI
 		protected override void OnShow()
 		{
 			base.OnShow();
+            GameModeStepLimit.Singleton.Init();
             uiBehaviour.m_mapstart.SetVisible(false);
             uiBehaviour.m_mapkaishi.SetVisible(false);
             uiBehaviour.m_maptarget.SetVisible(false);
@@ -46,12 +47,12 @@ namespace Client.UI
 		    // Stops intro, target and gift coroutines left over from an earlier show before
 		    // SetLevelProgress starts new ones.
 		    uiBehaviour.StopAllCoroutines();
-            // The level just finished (m_nextlevel - 1) is a multiple of 5, but the bonus flag is
-            // read using m_nextlevel itself. A missing key defaults to 1, which means the bonus is
-            // already taken.
+            // When the level just finished (m_nextlevel - 1) is a multiple of 5 and its bonus is
+            // not taken, level taps wait for the gift. A missing key defaults to 1, which means the
+            // bonus is already taken.
             if ((m_nextlevel-1) > 0 && ((m_nextlevel - 1) % 5) == 0)
             {
-                if (PlayerPrefs.GetInt("Level" + m_nextlevel + "HaveGottenBonus", 1) == 0)
+                if (PlayerPrefs.GetInt("Level" + (m_nextlevel - 1) + "HaveGottenBonus", 1) == 0)
                 {
                     m_bNeedOpenGift = true;
                 }

@@ -428,7 +428,7 @@ namespace Client.Logic.GameMode
             }
 
             FinishLevel(m_nCurrentLevel);
-            GameSaveMgr.Singleton.SaveData(true, false);
+            GameSaveMgr.Singleton.SaveData(true, true);
             StatisticEvent.singleton.FinishLevel("StepLimitLevel" + m_nCurrentLevel);
         }
 
