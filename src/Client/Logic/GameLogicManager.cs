@@ -3,6 +3,7 @@ using Client.Common;
 using Client.GameMain;
 using Client.Logic.GameMode;
 using Client.Scene;
+using Client.UI;
 using Common;
 using UnityEngine;
 
@@ -73,6 +74,10 @@ namespace Client.Logic
         public void OnEachStepFinish()
         {
             m_mode.OnEachStepFinish();
+            if (DlgStepLimitGame.singleton.IsVisible())
+            {
+                DlgStepLimitGame.singleton.RefreshStep();
+            }
             List<EnumHexagonDirection> result;
             if (GameMode != EnumGameModeType.StepLimited && !SceneManager.singleton.CheckEmptySpace(out result))
             {
