@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Client.Common;
 using Client.GameMain;
+using Client.Logic;
 using Client.Logic.GameMode;
 using Client.Scene;
 using UnityEngine;
@@ -65,14 +66,21 @@ namespace norroliaClient
         }
 
         /// <summary>
-        /// Keeps the board and score as they are now in the classic slot, or in the level slot
-        /// with the level's remaining steps; bSave false empties the slot.
+        /// Keeps the board and score as they are now: in the level slot, with the level's
+        /// remaining steps, while a level is played, else in the classic slot. bSave false
+        /// empties the slot, and so does bStepLimit false in a level: the level is over.
         /// </summary>
         public void SaveData(bool bSave, bool bStepLimit)
         {
+            bool bLevel = GameLogicManager.singleton.GameMode == EnumGameModeType.StepLimited;
+            WriteSlot(bLevel, bSave && (bStepLimit || !bLevel));
+        }
+
+        private void WriteSlot(bool bLevel, bool bSave)
+        {
             string board = bSave ? Format(SceneManager.singleton.GetAllHexagonNodes()) : "";
             int score = bSave ? (int)PlayerRole.singleton.Score : 0;
-            if (bStepLimit)
+            if (bLevel)
             {
                 PlayerPrefs.SetString("StepLimitBoard", board);
                 PlayerPrefs.SetInt("StepLimitScore", score);
@@ -92,7 +100,7 @@ namespace norroliaClient
         {
             if (!bLoad)
             {
-                SaveData(false, true);
+                WriteSlot(true, false);
             }
             m_listStepLimitData = Parse(PlayerPrefs.GetString("StepLimitBoard", ""));
             m_nScore = PlayerPrefs.GetInt("StepLimitScore", 0);

@@ -120,5 +120,38 @@ namespace Game.Tests
             game.Run("key Escape");
             Assert.StartsWith("DlgLogin", game.Screen);
         }
+
+        [Fact]
+        public void MapInPauseAndAdventureOnGameOverOpenTheLevelMap()
+        {
+            GameRun game = ClassicTests.StartClassic();
+            game.Run(Pause);
+            game.Run("tap DlgPause/Anchor_Middle/Button_Map");
+            Assert.Contains("DlgStart", game.Screen);
+            Assert.Contains("DlgStepLimitLevel", game.Screen);
+            Assert.DoesNotContain("DlgController", game.Screen);
+            Assert.DoesNotContain("DlgLogin", game.Screen);
+
+            game = GameOver();
+            game.Run("tap DlgGameOver/AnchorBottom/AnimationBottom/ButtonAdventure");
+            Assert.Contains("DlgStart", game.Screen);
+            Assert.Contains("DlgStepLimitLevel", game.Screen);
+            Assert.DoesNotContain("DlgGameOver", game.Screen);
+        }
+
+        [Fact]
+        public void BackKeyOnTheStartPanelClosesTheBuyEnergyDialogThenGoesHome()
+        {
+            GameRun game = new GameRun(true, "IsTutorialFinished=1", "IsFirstShowStepLimitLevel=1", "Energy=4");
+            game.Run("tap DlgLogin/Button_Entry/Button_StepLimitEntry");
+            game.Run("tap DlgStart/Anchor_Top/Button_AddEnergy");
+            Assert.Contains("DlgBuyEnergy", game.Screen);
+            game.Run("key Escape");
+            Assert.DoesNotContain("DlgBuyEnergy", game.Screen);
+            Assert.Contains("DlgStart", game.Screen);
+            game.Run("key Escape");
+            Assert.StartsWith("DlgLogin", game.Screen);
+            Assert.DoesNotContain("DlgStart", game.Screen);
+        }
     }
 }

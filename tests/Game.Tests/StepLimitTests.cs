@@ -40,7 +40,7 @@ namespace Game.Tests
         /// The level, left in the middle with its board ("x,u,level,bombType,bombDir;..."), score
         /// and steps, played on from the map.
         /// </summary>
-        private static GameRun Resumed(int level, int score, int steps, string board, params string[] prefs)
+        internal static GameRun Resumed(int level, int score, int steps, string board, params string[] prefs)
         {
             List<string> all = new List<string>(prefs) { "NextLevel=" + level, level + "IsOver=0", "StepLimitScore=" + score, "StepLimitRemainStep=" + steps, "StepLimitBoard=" + board };
             GameRun game = OnMap(all.ToArray());
@@ -202,10 +202,11 @@ namespace Game.Tests
         [Fact]
         public void ReachingTheTargetWinsPaysTheLevelGoldAndNextPlaysTheNextLevel()
         {
-            GameRun game = Resumed(1, 280, 10, "1,0,1,0,0;2,0,1,0,0");
+            GameRun game = Resumed(1, 280, 10, "1,0,1,0,0;2,0,1,0,0", "ClassicBoard=3,0,5,0,0");
             game.SetGroup(1);
             game.Drop(0, 0);
             game.Run("wait 2.5");
+            Assert.Equal("3,0,5,0,0", game.Call("UnityEngine.PlayerPrefs", "GetString", "ClassicBoard", ""));
             Assert.Contains("Popup/Anchor_Middle/Label_Score: 310", game.Screen);
             Assert.Contains("Popup/Anchor_Middle/Label_GetGold: 20", game.Screen);
             Assert.Equal(220u, Gold(game));

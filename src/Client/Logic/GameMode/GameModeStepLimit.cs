@@ -428,7 +428,7 @@ namespace Client.Logic.GameMode
             }
 
             FinishLevel(m_nCurrentLevel);
-            GameSaveMgr.Singleton.SaveData(true, true);
+            GameSaveMgr.Singleton.SaveData(true, false);
             StatisticEvent.singleton.FinishLevel("StepLimitLevel" + m_nCurrentLevel);
         }
 
