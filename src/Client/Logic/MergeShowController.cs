@@ -53,7 +53,6 @@ namespace Client.Logic
         public IEnumerator RewardItemAniPlay(EnumItemType type)
         {
             ItemManager.singleton.AddItemNumber((int)type, 1);
-            DlgController.singleton.RefreshItemsNumber();
             yield break;
         }
 
