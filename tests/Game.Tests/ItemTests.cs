@@ -42,13 +42,13 @@ namespace Game.Tests
         [Fact]
         public void ChangeColourTurnsATileIntoAnotherLevelAndMergesFollow()
         {
-            GameRun game = Level(new[] { "Item101=1", "Gold=500" }, 0, 0, 1, 1, 0, 2, 2, 0, 2);
+            GameRun game = Level(new[] { "Item101=1", "Gold=5000" }, 0, 0, 1, 1, 0, 2, 2, 0, 2);
             Assert.Contains("LabelChangeColorNum: 1", game.Screen);
             game.Run(Items + "Button_ChgClr");
             TapCell(game, 0, 0);
             Assert.NotEqual(1, game.Board()[(0, 0)]);
             Assert.Equal(0, Stock(game, 101));
-            Assert.Equal(500u, Gold(game));
+            Assert.Equal(5000u, Gold(game));
             Assert.Contains("LabelChangeColorGoldNeed: 60", game.Screen);
             for (int i = 0; i < 60 && game.Board().Count == 3; i++)
             {
