@@ -23,11 +23,6 @@ namespace UnityEngine
             }
         }
 
-        public bool orthographic
-        {
-            get { return true; }
-        }
-
         public float orthographicSize
         {
             get { return m_orthographicSize; }

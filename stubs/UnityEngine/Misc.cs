@@ -8,14 +8,12 @@ namespace UnityEngine
     public static class Time
     {
         internal static double s_time;
-        private static double s_unscaledTime;
         private static float s_deltaTime;
         private static float s_unscaledDeltaTime;
         private static int s_frameCount;
         private static float s_timeScale = 1f;
 
         public static float time { get { return (float)s_time; } }
-        public static float unscaledTime { get { return (float)s_unscaledTime; } }
         public static float deltaTime { get { return s_deltaTime; } }
         public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
         public static int frameCount { get { return s_frameCount; } }
@@ -31,7 +29,6 @@ namespace UnityEngine
             s_frameCount++;
             s_unscaledDeltaTime = dt;
             s_deltaTime = dt * s_timeScale;
-            s_unscaledTime += dt;
             s_time += s_deltaTime;
         }
     }
@@ -83,22 +80,16 @@ namespace UnityEngine
             Application.RaiseLog(message, LogType.Log);
         }
 
-        public static void LogWarning(object message)
-        {
-            Application.RaiseLog(message, LogType.Warning);
-        }
-
         public static void LogError(object message)
         {
             Application.RaiseLog(message, LogType.Error);
         }
     }
 
-    /// Key state and mouse position, set by the host; GetKeyDown is true for the frame after the press.
+    /// Key state and mouse position, set by the host.
     public static class Input
     {
         private static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> s_pressed = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; set; }
 
@@ -107,29 +98,16 @@ namespace UnityEngine
             return s_held.Contains(key);
         }
 
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return s_pressed.Contains(key);
-        }
-
         public static void SetKey(KeyCode key, bool down)
         {
             if (down)
             {
-                if (s_held.Add(key))
-                {
-                    s_pressed.Add(key);
-                }
+                s_held.Add(key);
             }
             else
             {
                 s_held.Remove(key);
             }
-        }
-
-        internal static void EndFrame()
-        {
-            s_pressed.Clear();
         }
     }
 

@@ -64,7 +64,6 @@ namespace UnityEngine
             {
                 s_inEndPass = false;
             }
-            Input.EndFrame();
         }
 
         private static bool IsRunnable(MonoBehaviour mb)

@@ -29,17 +29,6 @@ namespace UnityEngine
             Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string text = Get(key, 'f');
-            return text == null ? defaultValue : float.Parse(text, CultureInfo.InvariantCulture);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             string text = Get(key, 's');
@@ -51,19 +40,6 @@ namespace UnityEngine
             Set(key, 's', value ?? "");
         }
 
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key))
-            {
-                Write();
-            }
-        }
-
         public static void DeleteAll()
         {
             s_values = new Dictionary<string, KeyValuePair<char, string>>();
@@ -71,11 +47,6 @@ namespace UnityEngine
             {
                 File.Delete(FilePath);
             }
-        }
-
-        public static void Save()
-        {
-            Write();
         }
 
         // A value stored with another type reads as missing, as in Unity.
