@@ -46,6 +46,11 @@ namespace Game.Tests
             return "ClassicBoard=" + string.Join(";", entries);
         }
 
+        /// <summary>
+        /// The centre and its six neighbours: every group fits there.
+        /// </summary>
+        private static readonly int[] Flower = { 0, 0, 0, 1, 0, 0, -1, 0, 0, 0, 1, 0, 0, -1, 0, 1, -1, 0, -1, 1, 0 };
+
         public static GameRun StartClassic(params string[] prefs)
         {
             List<string> all = new List<string>(prefs) { "IsTutorialFinished=1" };
@@ -187,22 +192,25 @@ namespace Game.Tests
         [Fact]
         public void RoundEndsWhenTheNextGroupFitsNowhere()
         {
-            // Two tiles of level 1 on either side of the empty centre; the rest is full.
-            GameRun game = StartClassic(Board(true, 0, 0, 0, 1, 0, 1, -1, 0, 1));
-            game.SetGroup(1);
-            game.Drop(0, 0);
-            if (game.Screen.Contains("DlgController"))
+            // The centre and its ring are free, the rest is full: three tiles of level 1 placed
+            // across the centre merge, then tiles that merge with nothing fill the free cells.
+            GameRun game = StartClassic(Board(true, Flower));
+            game.SetGroup(1, 1, 1);
+            object offset = ((System.Collections.IList)GameRun.Get(game.Singleton("Client.Logic.HexagonSet"), "CellOffsets"))[1];
+            game.Drop(-(int)GameRun.Get(offset, "m_nX"), -(int)GameRun.Get(offset, "m_nU"));
+            int steps = 1;
+            for (int i = 0; i < Flower.Length; i += 3)
             {
-                game.SetGroup(1);
-                game.Drop(1, 0);
-            }
-            if (game.Screen.Contains("DlgController"))
-            {
-                game.SetGroup(1);
-                game.Drop(-1, 0);
+                if (game.Screen.Contains("DlgController") && !game.Board().ContainsKey((Flower[i], Flower[i + 1])))
+                {
+                    game.SetGroup(3 + steps++);
+                    game.Drop(Flower[i], Flower[i + 1]);
+                }
             }
             game.Run("wait 2");
             Assert.Contains("DlgGameOver", game.Screen);
+            Assert.Contains("PluginToolWrapper.UmengEvent(FinishGame, {Score=30, Step=" + steps + "})", game.Log);
+            Assert.Equal(0, game.Static("norroliaClient.UserOptions", "Singleton.Step"));
             Assert.Contains("Popup/Anchor_Middle/Label_Score: 30", game.Screen);
             Assert.Contains("Popup/Anchor_Middle/Label_GetGold: 1", game.Screen);
             Assert.True(game.Visible("DlgGameOver/Popup/Anchor_Middle/SpriteNewRecored"));
@@ -210,19 +218,41 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RoundEndsWhenTheGarbageCansNewGroupFitsNowhere()
+        {
+            // One free cell, and a round entered with a group of one tile, which fits there.
+            GameRun game;
+            do
+            {
+                game = StartClassic("Gold=100000", Board(true, 0, 0, 0));
+            }
+            while (game.Group.Count != 1);
+            for (int i = 0; i < 20 && game.Screen.Contains("DlgController"); i++)
+            {
+                game.Run("tap DlgController/Anchor_BottomRight/Button_ReSpawn");
+                game.Run("wait 0.5");
+            }
+            Assert.Contains("DlgGameOver", game.Screen);
+            Assert.True((uint)game.Static("Client.GameMain.PlayerRole", "singleton.Gold") < 100000u);
+        }
+
+        [Fact]
+        public void SavedRoundWhoseGroupFitsNowhereEndsOnEntry()
+        {
+            GameRun game = StartClassic(Board(true));
+            Assert.Contains("DlgGameOver", game.Screen);
+        }
+
+        [Fact]
         public void RoundGoesOnWhileTheNextGroupFitsSomewhere()
         {
-            GameRun game = StartClassic(Board(true, 0, 0, 0, 1, 0, 0));
+            // One free cell beside the free centre and ring, where every group still fits.
+            GameRun game = StartClassic(Board(true, new List<int>(Flower) { 2, 0, 0 }.ToArray()));
             game.SetGroup(1);
-            game.Drop(0, 0);
-            if (game.Group.Count == 1)
-            {
-                Assert.Contains("DlgController", game.Screen);
-            }
-            else
-            {
-                Assert.Contains("DlgGameOver", game.Screen);
-            }
+            game.Drop(2, 0);
+            game.Run("wait 1");
+            Assert.Equal(1, game.Board()[(2, 0)]);
+            Assert.Contains("DlgController", game.Screen);
         }
     }
 }

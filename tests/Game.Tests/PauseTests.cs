@@ -15,13 +15,11 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A classic round that ends at once: the last free cell is filled.
+        /// A classic round that ends at once: its saved board is full.
         /// </summary>
         private static GameRun GameOver()
         {
-            GameRun game = ClassicTests.StartClassic(ClassicTests.Board(true, 0, 0, 0));
-            game.SetGroup(1);
-            game.Drop(0, 0);
+            GameRun game = ClassicTests.StartClassic(ClassicTests.Board(true));
             game.Run("wait 2");
             Assert.Contains("DlgGameOver", game.Screen);
             return game;

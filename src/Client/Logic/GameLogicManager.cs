@@ -11,7 +11,7 @@ namespace Client.Logic
 {
     /// <summary>
     /// Owns the mode being played: starts it, hands it each placement and ends the round when the
-    /// next group fits nowhere.
+    /// waiting group fits nowhere.
     /// </summary>
     public class GameLogicManager : Singleton<GameLogicManager>
     {
@@ -66,23 +66,24 @@ namespace Client.Logic
             {
                 m_mode.Update();
             }
+            // The level mode decides its own end; the other rounds end once the waiting group
+            // fits nowhere, whatever spawned it: a placement (counted by then), the garbage can
+            // or the entry into a saved round.
+            EnumGameState state = GameStateManager.singleton.EGameState;
+            List<EnumHexagonDirection> result;
+            if ((state == EnumGameState.Game || state == EnumGameState.GameTutorial) && GameMode != EnumGameModeType.StepLimited && !SceneManager.singleton.CheckEmptySpace(out result))
+            {
+                Finish();
+                ClientMain.singleton.ChangeGameState(EnumGameState.GameOver);
+            }
         }
 
-        /// <summary>
-        /// The level mode decides its own end; the others end when the new group fits nowhere.
-        /// </summary>
         public void OnEachStepFinish()
         {
             m_mode.OnEachStepFinish();
             if (DlgStepLimitGame.singleton.IsVisible())
             {
                 DlgStepLimitGame.singleton.RefreshStep();
-            }
-            List<EnumHexagonDirection> result;
-            if (GameMode != EnumGameModeType.StepLimited && !SceneManager.singleton.CheckEmptySpace(out result))
-            {
-                Finish();
-                ClientMain.singleton.ChangeGameState(EnumGameState.GameOver);
             }
         }
 
