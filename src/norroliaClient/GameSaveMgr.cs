@@ -68,12 +68,12 @@ namespace norroliaClient
         /// <summary>
         /// Keeps the board and score as they are now: in the level slot, with the level's
         /// remaining steps, while a level is played, else in the classic slot. bSave false
-        /// empties the slot, and so does bStepLimit false in a level: the level is over.
+        /// empties the slot. A won level saves once its board and score are cleared, so its slot
+        /// keeps only the steps left over (bStepLimit false: the level is over).
         /// </summary>
         public void SaveData(bool bSave, bool bStepLimit)
         {
-            bool bLevel = GameLogicManager.singleton.GameMode == EnumGameModeType.StepLimited;
-            WriteSlot(bLevel, bSave && (bStepLimit || !bLevel));
+            WriteSlot(GameLogicManager.singleton.GameMode == EnumGameModeType.StepLimited, bSave);
         }
 
         private void WriteSlot(bool bLevel, bool bSave)
@@ -94,17 +94,15 @@ namespace norroliaClient
         }
 
         /// <summary>
-        /// Loads the level slot, or with false empties it.
+        /// Loads the level slot; with false, for a level that starts fresh, an empty board and
+        /// only the steps left over by the last level that ended. The slot stays as it is, so a
+        /// level left unfinished (LastStaylevel) keeps its save and lends no steps.
         /// </summary>
         public void RefreshStepLimitData(bool bLoad)
         {
-            if (!bLoad)
-            {
-                WriteSlot(true, false);
-            }
-            m_listStepLimitData = Parse(PlayerPrefs.GetString("StepLimitBoard", ""));
-            m_nScore = PlayerPrefs.GetInt("StepLimitScore", 0);
-            m_nRemainStepCount = PlayerPrefs.GetInt("StepLimitRemainStep", 0);
+            m_listStepLimitData = Parse(bLoad ? PlayerPrefs.GetString("StepLimitBoard", "") : "");
+            m_nScore = bLoad ? PlayerPrefs.GetInt("StepLimitScore", 0) : 0;
+            m_nRemainStepCount = bLoad || PlayerPrefs.GetInt("LastStaylevel", 0) == 0 ? PlayerPrefs.GetInt("StepLimitRemainStep", 0) : 0;
         }
 
         private static string Format(List<HexagonNode> nodes)

@@ -211,11 +211,13 @@ namespace Game.Tests
             Assert.Contains("Popup/Anchor_Middle/Label_GetGold: 20", game.Screen);
             Assert.Equal(220u, Gold(game));
             Assert.Equal(2, Pref(game, "NextLevel"));
+            // The 9 steps left over add to level 2's 22, and the HUD counts up from them.
             game.Run("tap DlgStepLimitVictory/Popup/ButtonNext");
+            Assert.Contains("Anchor_Top/Label_StepCount: 9\n", game.Screen);
             game.Run("wait 1");
             Assert.DoesNotContain("DlgStepLimitVictory", game.Screen);
             Assert.Contains("Anchor_Top/LabelLevelNum: [FFDC66]Level [-] 2", game.Screen);
-            Assert.Contains("Anchor_Top/Label_StepCount: 22", game.Screen);
+            Assert.Contains("Anchor_Top/Label_StepCount: 31", game.Screen);
         }
 
         [Fact]
@@ -332,6 +334,28 @@ namespace Game.Tests
             game.SetGroup(5);
             game.Drop(-2, 0);
             Assert.Contains("Anchor_Top/Label_StepCount: 6", game.Screen);
+        }
+
+        [Fact]
+        public void LookingAtAFreshLevelLeavesAnotherLevelsUnfinishedSaveAlone()
+        {
+            GameRun game = OnMap("NextLevel=4", "LastStaylevel=2", "2IsOver=0", "StepLimitScore=400", "StepLimitRemainStep=7", "StepLimitBoard=2,0,3,0,0");
+            game.Run(LevelButton(3));
+            Assert.Contains("ItemCurrent/LabelProgressCurrent: 0", game.Screen);
+            game.Run("tap DlgStart/Anchor_Middle/AnimationMiddle/ButtonLevelInfoClose");
+            game.Run(LevelButton(2));
+            game.Run(Play);
+            game.Run("wait 1");
+            Assert.Equal(new Dictionary<(int, int), int> { { (2, 0), 3 } }, game.Board());
+            Assert.Contains("Anchor_Top/Label_Score: 400", game.Screen);
+            Assert.Contains("Anchor_Top/Label_StepCount: 7", game.Screen);
+            game.Run("tap DlgStepLimitGame/Anchor_TopRight/Button_Pause");
+            game.Run("tap DlgPause/Anchor_Middle/Button_Map");
+            game.Run(LevelButton(3));
+            game.Run(Play);
+            game.Run("wait 1");
+            Assert.Empty(game.Board());
+            Assert.Contains("Anchor_Top/Label_StepCount: 24", game.Screen);
         }
 
         [Fact]
