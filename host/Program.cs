@@ -34,7 +34,7 @@ namespace Host
                 if (lines.TryTake(out command))
                 {
                     Console.WriteLine("> " + command);
-                    Console.Write(session.Run(command));
+                    Console.WriteLine(session.Run(command).TrimEnd('\n'));
                 }
                 else
                 {

@@ -93,6 +93,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASwitchPaidInGoldShowsTheGoldLeftOnTheLevelHud()
+        {
+            GameRun game = Level(new[] { "Gold=500" }, 0, 0, 1, 1, 0, 4);
+            Assert.Contains("Anchor_Top/Label_Gold: 500", game.Screen);
+            game.Run(Items + "Button_Switch");
+            TapCell(game, 0, 0);
+            TapCell(game, 1, 0);
+            Assert.Contains("Anchor_Top/Label_Gold: 400", game.Screen);
+        }
+
+        [Fact]
         public void SwitchToAnEmptyCellOrOntoTheSameTileCostsNothing()
         {
             GameRun game = Level(new[] { "Gold=100" }, 0, 0, 1);

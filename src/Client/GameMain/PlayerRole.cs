@@ -21,10 +21,21 @@ namespace Client.GameMain
             set { m_uScore = value; }
         }
 
+        /// <summary>
+        /// Gold paid shows on the level HUD at once; gold won shows there after its reward show.
+        /// </summary>
         public uint Gold
         {
             get { return (uint)PlayerPrefs.GetInt(GoldKey, InitGold()); }
-            set { PlayerPrefs.SetInt(GoldKey, (int)value); }
+            set
+            {
+                bool bPaid = value < Gold;
+                PlayerPrefs.SetInt(GoldKey, (int)value);
+                if (bPaid && Client.UI.DlgStepLimitGame.singleton.IsVisible())
+                {
+                    Client.UI.DlgStepLimitGame.singleton.RefreshGold();
+                }
+            }
         }
 
         /// <summary>

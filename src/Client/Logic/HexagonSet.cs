@@ -24,10 +24,20 @@ namespace Client.Logic
         /// </summary>
         public List<CVector3> CellOffsets { get { return m_listCellOffset; } }
 
+        private bool m_bDirectReverse = false;
+
         /// <summary>
         /// The tiles take the board in reverse order: the group has been flipped.
         /// </summary>
-        public bool IsDirectReverse { get; set; }
+        public bool IsDirectReverse
+        {
+            get { return m_bDirectReverse; }
+            set
+            {
+                m_bDirectReverse = value;
+                NameTiles();
+            }
+        }
 
         /// <summary>
         /// Replaces the group; a new round also turns the group back the right way round.
@@ -49,9 +59,22 @@ namespace Client.Logic
                 HexagonItem item = HexagonItemPool.CreateHexagonItem(Random.Range(1, 7));
                 item.TransformCached.SetParent(DlgController.singleton.BaseTrans);
                 item.TransformCached.localPosition = Hexagon.GetHex3DPos(offset, Space.Self) - centre;
-                item.TransformCached.name = "Hexagon_" + i;
                 m_listHexagon.Add(item);
                 m_listCellOffset.Add(offset);
+            }
+            NameTiles();
+        }
+
+        /// <summary>
+        /// Each tile is named after the cell it takes relative to the first tile's, as the group
+        /// lies now, the way board tiles are named after their cells: "Hexagon_X_U".
+        /// </summary>
+        private void NameTiles()
+        {
+            int sign = m_bDirectReverse ? -1 : 1;
+            for (int i = 0; i < m_listHexagon.Count; i++)
+            {
+                m_listHexagon[i].TransformCached.name = "Hexagon_" + sign * m_listCellOffset[i].m_nX + "_" + sign * m_listCellOffset[i].m_nU;
             }
         }
 

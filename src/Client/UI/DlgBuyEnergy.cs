@@ -1,3 +1,4 @@
+using Client.Data;
 using Client.UI.UICommon;
 
 namespace Client.UI
@@ -9,6 +10,12 @@ namespace Client.UI
     {
         public override string fileName { get { return "DlgBuyEnergy"; } }
         public override int layer { get { return -4; } }
+
+        public override void Init()
+        {
+            base.Init();
+            ((IXUILabel)uiBehaviour.GetUIObject("Anchor_Middle/Label_Text")).SetText(MultiLanguageMgr.GetText("NotEnoughEnergy"));
+        }
 
         public override void RegisterEvent()
         {
