@@ -73,14 +73,9 @@ namespace norroliaClient
         /// </summary>
         public void SaveData(bool bSave, bool bStepLimit)
         {
-            WriteSlot(GameLogicManager.singleton.GameMode == EnumGameModeType.StepLimited, bSave);
-        }
-
-        private void WriteSlot(bool bLevel, bool bSave)
-        {
             string board = bSave ? Format(SceneManager.singleton.GetAllHexagonNodes()) : "";
             int score = bSave ? (int)PlayerRole.singleton.Score : 0;
-            if (bLevel)
+            if (GameLogicManager.singleton.GameMode == EnumGameModeType.StepLimited)
             {
                 PlayerPrefs.SetString("StepLimitBoard", board);
                 PlayerPrefs.SetInt("StepLimitScore", score);
