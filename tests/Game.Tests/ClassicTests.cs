@@ -150,7 +150,7 @@ namespace Game.Tests
             game.Run("tap DlgController/Anchor_Bottom/Group_Mask");
             Assert.False((bool)GameRun.Get(game.Singleton("Client.Logic.HexagonSet"), "IsDirectReverse"));
             game.SetGroup(2, 5);
-            object offset = ((System.Collections.IList)GameRun.Get(game.Singleton("Client.Logic.HexagonSet"), "CellOffsets"))[1];
+            object offset = game.CellOffsets[1];
             game.Run("tap DlgController/Anchor_Bottom/Group_Mask");
             Assert.True((bool)GameRun.Get(game.Singleton("Client.Logic.HexagonSet"), "IsDirectReverse"));
             game.Run("wait 0.5");
@@ -196,7 +196,7 @@ namespace Game.Tests
             // across the centre merge, then tiles that merge with nothing fill the free cells.
             GameRun game = StartClassic(Board(true, Flower));
             game.SetGroup(1, 1, 1);
-            object offset = ((System.Collections.IList)GameRun.Get(game.Singleton("Client.Logic.HexagonSet"), "CellOffsets"))[1];
+            object offset = game.CellOffsets[1];
             game.Drop(-(int)GameRun.Get(offset, "m_nX"), -(int)GameRun.Get(offset, "m_nU"));
             int steps = 1;
             for (int i = 0; i < Flower.Length; i += 3)

@@ -168,6 +168,11 @@ namespace Game.Tests
         public System.Collections.IList Group { get { return (System.Collections.IList)Get(Singleton("Client.Logic.HexagonSet"), "ListHexagon"); } }
 
         /// <summary>
+        /// Each tile's cell relative to the group's first tile, in Group order.
+        /// </summary>
+        public System.Collections.IList CellOffsets { get { return (System.Collections.IList)Get(Singleton("Client.Logic.HexagonSet"), "CellOffsets"); } }
+
+        /// <summary>
         /// Arranges the waiting group: a new one is drawn until it has as many tiles as levels
         /// given, then its tiles take those levels.
         /// </summary>
