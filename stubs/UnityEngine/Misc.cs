@@ -89,20 +89,24 @@ namespace UnityEngine
     /// Key state and mouse position, set by the host.
     public static class Input
     {
-        private static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
+        // Each held key with the frame it went down in.
+        private static readonly Dictionary<KeyCode, int> s_held = new Dictionary<KeyCode, int>();
 
         public static Vector3 mousePosition { get; set; }
 
-        public static bool GetKey(KeyCode key)
+        /// True only in the first frame of a press, however long the key is then held.
+        public static bool GetKeyDown(KeyCode key)
         {
-            return s_held.Contains(key);
+            int frame;
+            return s_held.TryGetValue(key, out frame) && frame == Time.frameCount;
         }
 
+        /// Set between frames: a key set down now is down from the next frame on.
         public static void SetKey(KeyCode key, bool down)
         {
             if (down)
             {
-                s_held.Add(key);
+                s_held.TryAdd(key, Time.frameCount + 1);
             }
             else
             {

@@ -70,6 +70,18 @@ namespace Game.Tests
             return Screen;
         }
 
+        /// <summary>
+        /// Holds a key (a KeyCode name) down for the seconds given, frames stepped, then lets go.
+        /// </summary>
+        public string Hold(string key, float seconds)
+        {
+            object code = Enum.Parse(Type("UnityEngine.KeyCode"), key);
+            Call("UnityEngine.Input", "SetKey", code, true);
+            Run("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            Call("UnityEngine.Input", "SetKey", code, false);
+            return Run("wait 0.1");
+        }
+
         public bool HasQuit { get { return (bool)Get(m_session, "HasQuit"); } }
 
         /// <summary>

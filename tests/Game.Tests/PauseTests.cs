@@ -112,7 +112,7 @@ namespace Game.Tests
 
             game = GameOver();
             game.Run("tap DlgGameOver/Popup/Button_GameCenter");
-            game.Run("key Escape");
+            game.Hold("Escape", 0.2f);
             Assert.DoesNotContain("DlgTip", game.Screen);
             Assert.Contains("DlgGameOver", game.Screen);
             game.Run("key Escape");
@@ -144,7 +144,7 @@ namespace Game.Tests
             game.Run("tap DlgLogin/Button_Entry/Button_StepLimitEntry");
             game.Run("tap DlgStart/Anchor_Top/Button_AddEnergy");
             Assert.Contains("DlgBuyEnergy", game.Screen);
-            game.Run("key Escape");
+            game.Hold("Escape", 0.2f);
             Assert.DoesNotContain("DlgBuyEnergy", game.Screen);
             Assert.Contains("DlgStart", game.Screen);
             game.Run("key Escape");

@@ -62,17 +62,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PvPShowsItsBubbleAndStopsTheOtherEntries()
+        public void PvPShowsItsBubbleAndHoldsTheOtherEntriesUntilItHides()
         {
             GameRun game = new GameRun();
             game.Run("tap DlgLogin/Button_Entry/Button_PvPEntry");
-            game.Run("wait 3");
+            game.Run("wait 1");
             Assert.True(game.Visible("DlgLogin/Button_Entry/Button_StepLimitEntry/Group_Dlg/Lab_DlgContent"));
             game.Run("tap DlgLogin/Button_Entry/Button_ClassicEntry");
             game.Run("tap DlgLogin/Button_Entry/Button_StepLimitEntry");
             game.Run("key Escape");
             Assert.Equal("DlgLogin", game.Screen.Split('\n')[0].Trim());
             Assert.DoesNotContain("DlgTip", game.Screen);
+
+            game.Run("wait 1.5");
+            Assert.False(game.Visible("DlgLogin/Button_Entry/Button_StepLimitEntry/Group_Dlg"));
+            game.Run("tap DlgLogin/Button_Entry/Button_ClassicEntry");
+            Assert.DoesNotContain("DlgLogin", game.Screen);
         }
 
         [Fact]

@@ -262,10 +262,10 @@ namespace Game.Tests
             Assert.Contains("DlgStepLimitLevel", game.Screen);
             Assert.DoesNotContain("DlgStepLimitGame", game.Screen);
 
-            foreach (string leave in new[] { "tap DlgStepLimitLost/Popup/ButtonClose", "key Escape" })
+            foreach (Action<GameRun> leave in new Action<GameRun>[] { g => g.Run("tap DlgStepLimitLost/Popup/ButtonClose"), g => g.Run("key Escape"), g => g.Hold("Escape", 0.2f) })
             {
                 game = Lost();
-                game.Run(leave);
+                leave(game);
                 Assert.DoesNotContain("DlgStepLimitLost", game.Screen);
                 Assert.Contains("DlgStepLimitLevel", game.Screen);
             }

@@ -156,7 +156,7 @@ namespace Client.UI
 
             if (Application.platform == RuntimePlatform.Android)
             {
-                if (Input.GetKey(KeyCode.Escape))
+                if (Input.GetKeyDown(KeyCode.Escape))
                 {
                     if (Singleton<TutorialManager>.singleton.IsTutorialFinished)
                     {

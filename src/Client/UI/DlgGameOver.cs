@@ -112,8 +112,8 @@ namespace Client.UI
 
         public override void Update()
         {
-            // GetKey stays true while Escape is held, so this runs every frame of the press.
-            if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android && UnityEngine.Input.GetKey(UnityEngine.KeyCode.Escape))
+            // GetKeyDown is true only in the first frame of a press, so one press acts once.
+            if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android && UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
             {
                 if(DlgTip.singleton.IsVisible())
                 {

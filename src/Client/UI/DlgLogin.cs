@@ -61,8 +61,8 @@ namespace Client.UI{
 			base.Update();
 
 
-			// Once the PvP entry is pressed this stays true for the dialog's life, stopping the
-			// bubble timer, the exit prompt and the classic, step-limit and share entries.
+			// While the PvP entry's bubble shows this stays true, stopping the bubble timer, the
+			// exit prompt and the classic, step-limit and share entries.
 			if (m_bIsDeletingRecord == true)
 				return;
 
@@ -84,7 +84,7 @@ namespace Client.UI{
 
 			if(Application.platform == RuntimePlatform.Android)
 			{
-				if (Input.GetKey (KeyCode.Escape))
+				if (Input.GetKeyDown (KeyCode.Escape))
 				{
 					// Ignores Escape for half a second after showing so a press carried over from
 					// the previous screen does not prompt to exit.
@@ -95,14 +95,15 @@ namespace Client.UI{
         }
 
 		/// <summary>
-		/// Hides the bubble after two seconds and returns the Spine animation to its looping "mv2"
-		/// state.
+		/// Hides the bubble after two seconds, returns the Spine animation to its looping "mv2"
+		/// state and frees the entries that the PvP entry's bubble held.
 		/// </summary>
 		private IEnumerator WaitForSecond11()
 		{
 				yield return new WaitForSeconds(2.0f);
 				m_SpanAni.SetAnim("mv2", true, 0);
 			uiBehaviour.m_Group_Dlg.SetVisible(false);
+			m_bIsDeletingRecord = false;
 
 		}
 
@@ -149,8 +150,9 @@ namespace Client.UI{
             uiBehaviour.m_Lab_DlgContent.SetVisible(true);
 
             // Stops a pending hide from the bubble coroutine so the message set here stays
-            // visible.
+            // visible for the full two seconds.
             uiBehaviour.StopAllCoroutines();
+            uiBehaviour.StartCoroutine(WaitForSecond11());
             uiBehaviour.m_Group_Dlg.SetVisible(true);
             uiBehaviour.m_Lab_DlgContent.SetVisible(true);
 

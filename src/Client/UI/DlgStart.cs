@@ -63,10 +63,9 @@ namespace Client.UI
             
             if (Application.platform == RuntimePlatform.Android)
             {
-                // Input.GetKey is true on every frame the key is held, so these branches can run
-                // on consecutive frames. Each frame closes at most one layer: tip, then
-                // buy-energy, then the whole dialog.
-                if (Input.GetKey(KeyCode.Escape))
+                // Input.GetKeyDown is true only in the first frame of a press, so each press
+                // closes one layer: tip, then buy-energy, then the whole dialog.
+                if (Input.GetKeyDown(KeyCode.Escape))
                 {
                     if (DlgTip.singleton.IsVisible())
                     {

@@ -124,12 +124,12 @@ namespace Client.UI
         public void RefreshStep()
         {
             // While the level-finish state is active, the label is left alone so the final count
-            // stays shown.
+            // stays shown, and no warning pulse starts.
             if (GameStateManager.singleton.EGameState != EnumGameState.GameLevelFinish)
             {
                 uiBehaviour.m_Label_StepCount.SetText(GameModeStepLimit.Singleton.RemainStepCount.ToString());
             }
-            if (m_bHaveTweenedStep)
+            if (m_bHaveTweenedStep && GameStateManager.singleton.EGameState != EnumGameState.GameLevelFinish)
             {
                 int nValue = GameModeStepLimit.Singleton.RemainStepCount;
                 uiBehaviour.m_Label_StepCount.SetText(nValue.ToString());
@@ -182,6 +182,7 @@ namespace Client.UI
                 yield return new WaitForSeconds(0.02f);
                 uiBehaviour.m_Label_StepCount.SetText(i.ToString());
             }
+            uiBehaviour.m_Label_StepCount.SetText(endStep.ToString());
             // From here on, RefreshStep sets the label directly and may start the warning pulse.
             m_bHaveTweenedStep = true;
             uiBehaviour.m_Label_StepCount.CachedTransform.localScale = m_orignLabelStepScale;

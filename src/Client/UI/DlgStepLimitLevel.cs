@@ -256,7 +256,7 @@ namespace Client.UI
 
         /// <summary>
         /// The gift opens after 0.5 s and explodes 1 s later. The gift list is then shown using
-        /// data for m_nextlevel - 1, the level just finished, not for nLevelNumber.
+        /// data for nLevelNumber, the level whose gift it is.
         /// </summary>
         IEnumerator DelayShowGift(int nLevelNumber, Transform transLevel, GiftState giftState)
         {
@@ -264,8 +264,8 @@ namespace Client.UI
             SetGift(nLevelNumber, transLevel, GiftState.NeedOpen);
             yield return new WaitForSeconds(1f);
             SetGift(nLevelNumber, transLevel, GiftState.Explode);
-            GameModeStepLimit.Singleton.LoadLevelData(m_nextlevel-1);
-            DlgStart.singleton.LoadLevelInfo(m_nextlevel - 1);
+            GameModeStepLimit.Singleton.LoadLevelData(nLevelNumber);
+            DlgStart.singleton.LoadLevelInfo(nLevelNumber);
             DlgStart.singleton.ShowGiftList();
         }
 

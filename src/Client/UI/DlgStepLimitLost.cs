@@ -98,9 +98,9 @@ namespace Client.UI
             // press never both closes the tip and leaves the screen.
             if (Application.platform == RuntimePlatform.Android)
             {
-                // GetKey is true on every frame the key is held, so this branch can run on several
-                // frames of one press.
-                if (Input.GetKey(KeyCode.Escape))
+                // GetKeyDown is true only in the first frame of a press, so this branch runs once
+                // a press.
+                if (Input.GetKeyDown(KeyCode.Escape))
                 {
                     if (DlgTip.singleton.IsVisible())
                     {
